@@ -1,5 +1,4 @@
-// The start: plays the engine's part. Builds the level, then reads standard input: W or S presses
-// that key for one frame, a whole number N runs N frames.
+// The start: plays the engine's part (see README).
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -53,7 +52,7 @@ public static class Level
         return (v, tox);
     }
 
-    static T Place<T>(float x, float z) where T : Component, new()
+    public static T Place<T>(float x, float z) where T : Component, new()
     {
         var go = new GameObject();
         go.transform.position = new Vector3(x, 0, z);

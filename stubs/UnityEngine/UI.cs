@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's UI and scene loading, not the game's code: only the members that
-// the game's scripts and the example use.
+// Stand-in for Unity's UI and scene loading, not the game's code (see UnityEngine.cs).
 namespace UnityEngine.UI
 {
     public class Slider : Component
@@ -17,7 +16,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // The name of the scene last loaded, for the host to read.
         public static string loaded;
         public static void LoadScene(string name) => loaded = name;
     }

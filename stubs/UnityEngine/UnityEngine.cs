@@ -168,7 +168,7 @@ public static class Engine
             rb.transform.position += rb.velocity * dt;
         }
         Send("LateUpdate");
-        // Triggers: two objects with a Collider touch while less than 2 units apart.
+        // Objects with a Collider touch while less than 2 units apart.
         var bodies = Live().Where(g => g.GetComponent<Collider>() != null).ToList();
         var now = bodies.SelectMany((a, i) => bodies.Skip(i + 1).Where(b => Vector3.Distance(a.transform.position, b.transform.position) < 2).Select(b => (a, b))).ToHashSet();
         foreach (var (a, b) in now.Except(touching).ToList()) Touch(a, b, "OnTriggerEnter");
