@@ -22,9 +22,10 @@ public class GameTests
         Assert.Equal(3, v.cam.current);
         Assert.Same(v.speedSprite[3], v.speedImg.sprite);
         Assert.True(v.ps.isPlaying);
+        v.cam.targets[3].position = Vector3.forward;
         Frames(50);
         Assert.True(v.rb.velocity.z > 0);
-        Assert.Equal(v.cam.targets[3].position, v.cam.transform.position);
+        Assert.Equal(Vector3.forward, v.cam.transform.position);
         var points = new int[4];
         for (int i = 0; i < 4; i++)
         {
