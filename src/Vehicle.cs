@@ -260,8 +260,11 @@ public class Vehicle : MonoBehaviour
     }
     void SetSound(int num, bool pich)
     {
-        au.clip = Aceleracion[num];
-        au.Play();
+        if (au.clip != Aceleracion[num] || !au.isPlaying)
+        {
+            au.clip = Aceleracion[num];
+            au.Play();
+        }
         if (pich == true) au.pitch = 1.3f;
         else au.pitch = 1f;
     }

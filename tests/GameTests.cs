@@ -48,7 +48,9 @@ public class GameTests
         Assert.Equal(98, v.energySl.value);
         v.SetEnergy(-100);
         Engine.Step(KeyCode.W);
-        Assert.Equal((0, true), (v.speed, v.Quieto));
+        v.au.time = 1;
+        Frames(1);
+        Assert.Equal((0, true, 1f), (v.speed, v.Quieto, v.au.time));
         v.SetNafta();
         v.Subir();
         Engine.Step(KeyCode.W);

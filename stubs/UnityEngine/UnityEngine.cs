@@ -97,7 +97,9 @@ public class AudioSource : Component
 {
     public AudioClip clip;
     public float pitch;
-    public void Play() { }
+    public bool isPlaying;
+    public float time;
+    public void Play() => (isPlaying, time) = (true, 0);
 }
 
 public class ParticleSystem : Component
@@ -127,7 +129,6 @@ public static class PlayerPrefs
     public static int GetInt(string key) => ints.GetValueOrDefault(key);
 }
 
-// The engine's frame step, shared by the example and the tests.
 public static class Engine
 {
     public static readonly List<GameObject> Scene = new();
