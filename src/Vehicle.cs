@@ -258,14 +258,14 @@ public class Vehicle : MonoBehaviour
     {
         SetHealth(25);
     }
-    void SetSound(int num, bool pich)
+    void SetSound(int num, bool pitch)
     {
         if (au.clip != Aceleracion[num] || !au.isPlaying)
         {
             au.clip = Aceleracion[num];
             au.Play();
         }
-        if (pich == true) au.pitch = 1.3f;
+        if (pitch == true) au.pitch = 1.3f;
         else au.pitch = 1f;
     }
 
